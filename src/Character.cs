@@ -37,7 +37,6 @@ namespace Yandere
 			personalSpace ();
 			while (true) {
 				yield return new WaitForSeconds (0.2f);
-				bool cafeTargetedFound = false;		//target可能なお客さんを見つけても既にtargetされていたらfalse;
 				for (int i = 0; i < Main.ch.Count; i++) {
 					isGoal = true;
 					if (Main.ch [i] == null) {
@@ -93,7 +92,6 @@ namespace Yandere
 						//注文を聞く
 						if (Main.chcc [i].cafeOrder != "" && Main.chcc [i].cafeTargeted == -1 && Main.chcc [i].cafeState == 2) {
 							Main.chcc [i].cafeTargeted = no;
-							cafeTargetedFound = true;
 							while (true) {
 								goal = null;
 								goalPos = Main.ch [i].transform.position;
