@@ -413,24 +413,24 @@ namespace Yandere
 				cafeOrder = main.CafeFood2 [f].name;
 			}
 			while (true) {
-				string cafeOrder0 = cafeOrder;
+				string cafeOrderText = cafeOrder;
 				if (!Main.English) {
 					if (cafeOrder == "burger") {
-						cafeOrder0 = "バーガー";
+						cafeOrderText = "バーガー";
 					} else if (cafeOrder == "cheese_burger") {
-						cafeOrder0 = "チーズバーガー";
+						cafeOrderText = "チーズバーガー";
 					} else if (cafeOrder == "double_burger") {
-						cafeOrder0 = "ダブルバーガー";
+						cafeOrderText = "ダブルバーガー";
 					} else if (cafeOrder == "double_cheese_burger") {
-						cafeOrder0 = "ダブルチーズ\nバーガー";
+						cafeOrderText = "ダブルチーズ\nバーガー";
 					} else if (cafeOrder == "fish_burger") {
-						cafeOrder0 = "フィッシュ\nバーガー";
+						cafeOrderText = "フィッシュ\nバーガー";
 					}
 				}
 				if (Main.English) {
 					showTalkText ("I'd like\n the " + cafeOrder);
 				} else {
-					showTalkText (cafeOrder0 + "\nを頂戴");
+					showTalkText (cafeOrderText + "\nを頂戴");
 				}
 				cafeState = 2;
 				//メイドが持ってくるまで待つ
