@@ -3,7 +3,7 @@ using System.Collections;
 
 namespace Yandere
 {
-	//Characterの残り: 状態ループ、移動、会話、アイテム
+	//Characterの状態ループ、移動、会話、アイテム
 	public partial class Character : MonoBehaviour
 	{
 		public static int playerNo = -1;
